@@ -27,11 +27,8 @@ namespace quran
         private void حولالبرنامج_Load(object sender, EventArgs e)
         {
             this.Text = "معلومات";
-            // The title takes the label's text before the next line replaces it, so it gets the
-            // label's earlier value. Moving this below that line would make the title read the new
-            // label text instead.
-            this.Text = شريط1.Text;
             شريط1.Text = "حول البرنامج";
+            this.Text = شريط1.Text;
             مربع.Text = "السلام عليكم ورحمت اللاه وبركتهمصدر القراء منهونا https://www.mp3quran.net/ar ولا تنسونا منصالح دعاءكم";
             ع.Text = "عودة إلى شاشة البرنامج";
             this.KeyPreview = true;

@@ -647,6 +647,8 @@ namespace quran
             #endregion
 
             #region إنشاء رابط على سطح المكتب
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
             string shortcutLocation = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + @"\القرآنالكريم" + ".lnk";
             string trytry = Application.ExecutablePath;
             Type t = Type.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8")); //Windows Script Host Shell Object
@@ -658,6 +660,7 @@ namespace quran
             lnk.Save();
             Marshal.FinalReleaseComObject(lnk);
             Marshal.FinalReleaseComObject(shell);
+            }
             #endregion
             #region هيكلة البرنامج
             شريط0.Text = "أختر الرواية";
