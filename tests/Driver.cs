@@ -25,9 +25,10 @@ namespace quran.Tests
             if (Directory.Exists(Quran)) Directory.Delete(Quran, true);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             if (!form.IsDisposed) form.Dispose();
+            if (Directory.Exists(Quran)) Directory.Delete(Quran, true);
         }
 
         protected T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).Single();
