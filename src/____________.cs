@@ -475,7 +475,7 @@ namespace quran
                 if (IsInternetConnected() == true)
                 {
                     var mk99 = new Network();
-                    mk99.DownloadFile(رابطالقارء + رقمالسورة2 + ".mp3", مجلدي + "\\quran\\" + خ1.Text + "\\" + رقمالسورة2 + " " + خ2.Text + ".mp3", "username", "password", true, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+                    mk99.DownloadFile(رابطالقارء + رقمالسورة2 + ".mp3", مجلدي + "\\quran\\" + خ1.Text + "\\" + رقمالسورة2 + " " + خ2.Text + ".mp3", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                     خ2.Focus();
                 }
                 else
@@ -621,7 +621,7 @@ namespace quran
             {
 
                 var mkmk = new Network();
-                mkmk.DownloadFile("http://updates.example/update.txt", "update.txt", "username", "password", true, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+                mkmk.DownloadFile("http://updates.example/update.txt", "update.txt", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                 اصدار2 = System.IO.File.ReadAllText("update.txt");
 
                 if (اصدار1 == اصدار2)
@@ -635,7 +635,7 @@ namespace quran
                     if (result == System.Windows.Forms.DialogResult.Yes)
                     {
                         var mkmkmk = new Network();
-                        mkmkmk.DownloadFile("http://updates.example/updater.exe", "updater.exe", "username", "password", true, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+                        mkmkmk.DownloadFile("http://updates.example/updater.exe", "updater.exe", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                         ProcessStartInfo StartInfo = new ProcessStartInfo();
                         StartInfo.UseShellExecute = true;
                         StartInfo.FileName = "updater.exe";

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -16,19 +19,33 @@ namespace quran.Tests
         protected readonly القرآنالكريم form = new القرآنالكريم();
         protected static string Quran => Path.Combine(Application.StartupPath, "quran");
 
-        protected Driver() : this(new WebProxy("http://127.0.0.1:9")) { }
+        // The program's way to the internet when there is no connection: a proxy that refuses every connection.
+        protected static readonly IWebProxy Offline = new WebProxy("http://127.0.0.1:9");
 
-        // The proxy given is the program's way to the internet; the default one refuses every connection.
+        [DllImport("winmm.dll")]
+        static extern int mciSendString(string command, StringBuilder buffer, int bufferSize, IntPtr hwndCallback);
+
+        protected Driver() : this(Offline) { }
+
         protected Driver(IWebProxy internet)
         {
             WebRequest.DefaultWebProxy = internet;
             if (Directory.Exists(Quran)) Directory.Delete(Quran, true);
         }
 
-        public virtual void Dispose()
+        public void Dispose()
         {
+            mciSendString("close MediaFile", null, 0, IntPtr.Zero);
             if (!form.IsDisposed) form.Dispose();
             if (Directory.Exists(Quran)) Directory.Delete(Quran, true);
+        }
+
+        // What the MCI player reports of the program's alias.
+        protected static string Status(string item)
+        {
+            var answer = new StringBuilder(128);
+            mciSendString("status MediaFile " + item, answer, answer.Capacity, IntPtr.Zero);
+            return answer.ToString();
         }
 
         protected T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).Single();
@@ -50,29 +67,31 @@ namespace quran.Tests
             foreach (var file in files) File.WriteAllText(Path.Combine(Quran, reciter, file), file);
         }
 
-        // Runs the action; the first modal dialog it opens is handed to look, then closed with the answer.
-        protected static void Dialog(Action action, DialogResult answer, Action<Form> look)
+        // Runs the action, handing each modal dialog it opens, in turn, to answer.
+        protected static void Dialogs(Action action, Action<Form> answer)
         {
+            var seen = new HashSet<Form>();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (dialog == null) return;
-                timer.Stop();
-                look(dialog);
-                if (dialog.Visible) dialog.DialogResult = answer;
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && seen.Add(f));
+                if (dialog != null) answer(dialog);
             };
             timer.Start();
             try { action(); } finally { timer.Dispose(); }
         }
 
-        // The text of the message box that the action shows, answered with the answer; null when none shows.
-        protected static string Message(Action action, DialogResult answer = DialogResult.OK)
+        // The texts of the message boxes that the action shows, each closed with the next answer.
+        protected static List<string> Messages(Action action, params DialogResult[] answers)
         {
-            string text = null;
-            Dialog(action, answer, dialog => text = (string)dialog.GetType()
-                .GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
-            return text;
+            var texts = new List<string>();
+            Dialogs(action, dialog =>
+            {
+                texts.Add((string)dialog.GetType()
+                    .GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
+                dialog.DialogResult = answers.Length >= texts.Count ? answers[texts.Count - 1] : DialogResult.OK;
+            });
+            return texts;
         }
     }
 }

@@ -71,7 +71,7 @@ namespace quran.Tests
         public void VersionShowsOnePointOne()
         {
             form.Show();
-            Assert.Equal("1.1", Message(() => Menu("ر").PerformClick()));
+            Assert.Equal(new[] { "1.1" }, Messages(() => Menu("ر").PerformClick()));
         }
 
         [Fact]
@@ -80,7 +80,7 @@ namespace quran.Tests
             form.Show();
             Form about = null;
             string title = null, back = null;
-            Dialog(() => Menu("حول").PerformClick(), DialogResult.Cancel, dialog =>
+            Dialogs(() => Menu("حول").PerformClick(), dialog =>
             {
                 about = dialog;
                 title = dialog.Text;

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
-using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,16 +9,6 @@ namespace quran.Tests
     // Playback in offline mode, through the MCI player stand-in (stubs/winmm.c).
     public class PlayerTests : Driver
     {
-        [DllImport("winmm.dll")]
-        static extern int mciSendString(string command, StringBuilder buffer, int bufferSize, IntPtr hwndCallback);
-
-        static string Status(string item)
-        {
-            var answer = new StringBuilder(128);
-            mciSendString("status MediaFile " + item, answer, answer.Capacity, IntPtr.Zero);
-            return answer.ToString();
-        }
-
         ComboBox Surahs => Find<ComboBox>("خ2");
         string Item(int index) => (string)Surahs.Items[index];
         bool Shown(params string[] names) => names.All(name => Find<Control>(name).Visible);
@@ -30,12 +18,6 @@ namespace quran.Tests
             Reciter("أحمد عامر", "001 سورة الفاتحة.mp3", "002 سورة البقرة.mp3", "003 سورة آل عمران.mp3");
             form.Show();
             Menu("عنصر2").PerformClick();
-        }
-
-        public override void Dispose()
-        {
-            mciSendString("close MediaFile", null, 0, IntPtr.Zero);
-            base.Dispose();
         }
 
         void Play()
