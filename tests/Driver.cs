@@ -49,6 +49,9 @@ namespace quran.Tests
         }
 
         protected T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+        protected ComboBox Narrations => Find<ComboBox>("خ0");
+        protected ComboBox Reciters => Find<ComboBox>("خ1");
+        protected ComboBox Surahs => Find<ComboBox>("خ2");
 
         protected ToolStripItem Menu(string name) =>
             Items(((MenuStrip)form.Controls.Find("ال", true).Single()).Items)

@@ -53,8 +53,6 @@ namespace quran.Tests
     public class InternetTests : Driver, IClassFixture<Internet>
     {
         readonly Internet internet;
-        ComboBox Reciters => Find<ComboBox>("خ1");
-        ComboBox Surahs => Find<ComboBox>("خ2");
 
         public InternetTests(Internet internet) : base(internet.Proxy)
         {

@@ -6,10 +6,6 @@ namespace quran.Tests
 {
     public class MainWindowTests : Driver
     {
-        ComboBox Narrations => Find<ComboBox>("خ0");
-        ComboBox Reciters => Find<ComboBox>("خ1");
-        ComboBox Surahs => Find<ComboBox>("خ2");
-
         [Fact]
         public void StartListsNarrationsRecitersAndSurahs()
         {

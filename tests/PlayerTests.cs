@@ -9,7 +9,6 @@ namespace quran.Tests
     // Playback in offline mode, through the MCI player stand-in (stubs/winmm.c).
     public class PlayerTests : Driver
     {
-        ComboBox Surahs => Find<ComboBox>("خ2");
         string Item(int index) => (string)Surahs.Items[index];
         bool Shown(params string[] names) => names.All(name => Find<Control>(name).Visible);
 
