@@ -279,6 +279,7 @@ namespace quran
 
                 mciSendString("status " + aliasName + " Speed", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
+                if (s == "") return;
                 القرآنالكريم.تعيينالسرعة = System.Convert.ToInt32(s) + 300;
                 this.cmd = "Set " + aliasName + " Speed " + تعيينالسرعة;
                 mciSendString(cmd, null, 0, IntPtr.Zero);
@@ -289,6 +290,7 @@ namespace quran
 
                 mciSendString("status " + aliasName + " Speed", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
+                if (s == "") return;
                 القرآنالكريم.تعيينالسرعة = System.Convert.ToInt32(s) - 300;
                 this.cmd = "Set " + aliasName + " Speed " + تعيينالسرعة;
                 mciSendString(cmd, null, 0, IntPtr.Zero);
@@ -305,6 +307,7 @@ namespace quran
 
                 mciSendString("status " + aliasName + " volume", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
+                if (s == "") return;
                 القرآنالكريم.تعيينالصوت = System.Convert.ToInt32(s) + 100;
                 this.cmd = "setaudio " + aliasName + " volume to " + تعيينالصوت;
                 mciSendString(cmd, null, 0, IntPtr.Zero);
@@ -314,6 +317,7 @@ namespace quran
                 StringBuilder FinalStatus = new StringBuilder(128);
                 mciSendString("status " + aliasName + " volume", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
+                if (s == "") return;
                 القرآنالكريم.تعيينالصوت = System.Convert.ToInt32(s) - 100;
                 this.cmd = "setaudio " + aliasName + " volume to " + تعيينالصوت;
                 mciSendString(cmd, null, 0, IntPtr.Zero);
@@ -323,6 +327,7 @@ namespace quran
                 StringBuilder FinalStatus = new StringBuilder(128);
                 mciSendString("status " + aliasName + " position", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
+                if (s == "") return;
                 int sf = System.Convert.ToInt32(s);
                 تقديم = sf;
                 تقديم += 60000;
@@ -339,9 +344,11 @@ namespace quran
                 StringBuilder FinalStatus = new StringBuilder(128);
                 mciSendString("status " + aliasName + " position", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
+                if (s == "") return;
                 int sf = System.Convert.ToInt32(s);
                 ترجيع = sf;
                 ترجيع -= 60000;
+                if (ترجيع < 0) ترجيع = 0;
                 this.cmd = "seek " + aliasName + " to " + ترجيع;
                 mciSendString(cmd, null, 0, this.Handle);
                 cmd = "play " + aliasName + " notify";

@@ -96,6 +96,8 @@ namespace quran.Tests
         [Fact]
         public void F5F6F7ChangeTheSpeed()
         {
+            Key(form, Keys.F5);
+            Key(form, Keys.F6);
             Play();
             Key(form, Keys.F5);
             Assert.Equal("1300", Status("speed"));
@@ -109,6 +111,8 @@ namespace quran.Tests
         [Fact]
         public void F1F2ChangeTheVolume()
         {
+            Key(form, Keys.F1);
+            Key(form, Keys.F2);
             Play();
             Key(form, Keys.F2);
             Assert.Equal("900", Status("volume"));
@@ -119,6 +123,8 @@ namespace quran.Tests
         [Fact]
         public void CtrlRightAndLeftSeekAMinute()
         {
+            Key(form, Keys.Control | Keys.Right);
+            Key(form, Keys.Control | Keys.Left);
             Play();
             Key(form, Keys.Control | Keys.Right);
             Assert.InRange(int.Parse(Status("position")), 60000, 65000);
