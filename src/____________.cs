@@ -626,7 +626,8 @@ namespace quran
             #region تحقق من وجود تحديث
             if (IsInternetConnected() == true)
             {
-
+                try
+                {
                 var mkmk = new Network();
                 mkmk.DownloadFile("http://updates.example/update.txt", "update.txt", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                 اصدار2 = System.IO.File.ReadAllText("update.txt");
@@ -642,7 +643,7 @@ namespace quran
                     if (result == System.Windows.Forms.DialogResult.Yes)
                     {
                         var mkmkmk = new Network();
-                        mkmkmk.DownloadFile("http://updates.example/updater.exe", "updater.exe", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+                        mkmkmk.DownloadFile("https://updates.example/updater.exe", "updater.exe", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                         ProcessStartInfo StartInfo = new ProcessStartInfo();
                         StartInfo.UseShellExecute = true;
                         StartInfo.FileName = "updater.exe";
@@ -650,6 +651,10 @@ namespace quran
                     }
                 }
                 System.IO.File.Delete("update.txt");
+                }
+                catch (WebException)
+                {
+                }
             }
             #endregion
 

@@ -3,7 +3,8 @@
 reciters' servers): a local HTTP proxy on 127.0.0.1 that serves files from a folder laid out as
 <folder>/<host>/<path>. GET and HEAD answer 200 with a file's bytes, 200 for an existing folder, 404 for
 anything else. For https it answers CONNECT and speaks TLS with a self-signed certificate for
-*.mp3quran.net, made with openssl at start and written to <cert.pem> once the proxy listens.
+*.mp3quran.net and updates.example, made with openssl at start and written to <cert.pem> once the proxy
+listens.
 
 Usage: internet.py <port> <folder> <cert.pem>"""
 import os
@@ -48,7 +49,7 @@ class Proxy(BaseHTTPRequestHandler):
 def main(port, folder, cert):
     keys = tempfile.mkdtemp()
     subprocess.run(["openssl", "req", "-x509", "-newkey", "rsa:2048", "-nodes", "-days", "2",
-                    "-subj", "/CN=*.mp3quran.net", "-addext", "subjectAltName=DNS:*.mp3quran.net",
+                    "-subj", "/CN=*.mp3quran.net", "-addext", "subjectAltName=DNS:*.mp3quran.net,DNS:updates.example",
                     "-keyout", keys + "/key.pem", "-out", keys + "/cert.pem"], check=True, capture_output=True)
     server = ThreadingHTTPServer(("127.0.0.1", int(port)), Proxy)
     server.folder = folder

@@ -42,6 +42,8 @@ namespace quran.Tests
             File.WriteAllText(file, content);
         }
 
+        public void Remove(string hostAndPath) => File.Delete(Path.Combine(run, "hosts", hostAndPath));
+
         public void Dispose()
         {
             standIn.Kill();
@@ -83,6 +85,12 @@ namespace quran.Tests
             internet.Serve("updates.example/update.txt", "1.2");
             using (var again = new القرآنالكريم())
                 Assert.Equal(new[] { "هل ترغب في تحميل الإصدار الجديد" }, Messages(again.Show, DialogResult.No));
+            internet.Remove("updates.example/update.txt");
+            using (var serverError = new القرآنالكريم())
+            {
+                Assert.Empty(Messages(serverError.Show));
+                Assert.NotEmpty(((ComboBox)serverError.Controls.Find("خ0", true).Single()).Items);
+            }
         }
 
         [Fact]
