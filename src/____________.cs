@@ -608,6 +608,7 @@ namespace quran
         {
             حولالبرنامج mb = new حولالبرنامج();
             mb.ShowDialog(this);
+            mb.Dispose();
         }
 
         private void القرآنالكريم_Load(object sender, System.EventArgs e)
