@@ -7,7 +7,6 @@ using System.Net;
 using System.IO;
 using Microsoft.VisualBasic.Devices;
 using System.Diagnostics;
-using System.Runtime.InteropServices;
 
 namespace quran
 {
@@ -52,7 +51,6 @@ namespace quran
         public static int عدد3;
         public static int عدد4;
 
-        StringBuilder sBuffer375 = new StringBuilder(128);
         [DllImport("winmm.dll", EntryPoint = "mciSendString", CharSet = CharSet.Auto)]
         private static extern int mciSendString(string command, StringBuilder buffer, int bufferSize, IntPtr hwndCallback);
 
