@@ -100,7 +100,7 @@ namespace quran
             {
                 if (!Directory.Exists(مجلدي + "\\quran"))
                 {
-                    var i = Directory.CreateDirectory(مجلدي + "\\quran");
+                    Directory.CreateDirectory(مجلدي + "\\quran");
                 }
                 خ11 = Directory.GetDirectories(مجلدي + "\\quran", "*", SearchOption.TopDirectoryOnly);
                 for (int nn = 0; nn <= خ11.Length - 1; nn++)
@@ -326,8 +326,7 @@ namespace quran
                 mciSendString("status " + aliasName + " position", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
                 if (s == "") return;
-                int sf = System.Convert.ToInt32(s);
-                تقديم = sf;
+                تقديم = System.Convert.ToInt32(s);
                 تقديم += 60000;
                 this.cmd = "seek " + aliasName + " to " + تقديم;
                 mciSendString(cmd, null, 0, this.Handle);
@@ -343,8 +342,7 @@ namespace quran
                 mciSendString("status " + aliasName + " position", FinalStatus, FinalStatus.Capacity, IntPtr.Zero);
                 string s = FinalStatus.ToString();
                 if (s == "") return;
-                int sf = System.Convert.ToInt32(s);
-                ترجيع = sf;
+                ترجيع = System.Convert.ToInt32(s);
                 ترجيع -= 60000;
                 if (ترجيع < 0) ترجيع = 0;
                 this.cmd = "seek " + aliasName + " to " + ترجيع;
@@ -474,13 +472,12 @@ namespace quran
 
                 if (!Directory.Exists(مجلدي + "\\quran\\" + خ1.Text))
                 {
-                    var i = Directory.CreateDirectory(مجلدي + "\\quran\\" + خ1.Text);
+                    Directory.CreateDirectory(مجلدي + "\\quran\\" + خ1.Text);
                 }
 
                 if (IsInternetConnected() == true)
                 {
-                    var mk99 = new Network();
-                    mk99.DownloadFile(رابطالقارء + رقمالسورة2 + ".mp3", مجلدي + "\\quran\\" + خ1.Text + "\\" + رقمالسورة2 + " " + خ2.Text + ".mp3", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+                    new Network().DownloadFile(رابطالقارء + رقمالسورة2 + ".mp3", مجلدي + "\\quran\\" + خ1.Text + "\\" + رقمالسورة2 + " " + خ2.Text + ".mp3", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                     خ2.Focus();
                 }
                 else
@@ -506,14 +503,14 @@ namespace quran
             ProcessStartInfo StartInfo = new ProcessStartInfo();
             StartInfo.UseShellExecute = true;
             StartInfo.FileName = "https://www.contact.example/profile";
-            Process myProcess = Process.Start(StartInfo);
+            Process.Start(StartInfo);
         }
         private void ز_Click(object sender, System.EventArgs e)
         {
             ProcessStartInfo StartInfo = new ProcessStartInfo();
             StartInfo.UseShellExecute = true;
             StartInfo.FileName = "https://www.mp3quran.net/";
-            Process myProcess = Process.Start(StartInfo);
+            Process.Start(StartInfo);
         }
 
         private void ر_Click(object sender, System.EventArgs e)
@@ -525,9 +522,7 @@ namespace quran
         {
             if (m.Msg == MM_MCINOTIFY)
             {
-                IntPtr wParameter = m.WParam;
-                int nNotification = wParameter.ToInt32();
-                switch (nNotification)
+                switch (m.WParam.ToInt32())
                 {
                     case MCI_NOTIFY_ABORTED:
                         break;
@@ -627,8 +622,7 @@ namespace quran
             {
                 try
                 {
-                var mkmk = new Network();
-                mkmk.DownloadFile("http://updates.example/update.txt", "update.txt", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+                new Network().DownloadFile("http://updates.example/update.txt", "update.txt", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                 اصدار2 = System.IO.File.ReadAllText("update.txt");
 
                 if (اصدار1 == اصدار2)
@@ -641,12 +635,11 @@ namespace quran
 
                     if (result == System.Windows.Forms.DialogResult.Yes)
                     {
-                        var mkmkmk = new Network();
-                        mkmkmk.DownloadFile("https://updates.example/updater.exe", "updater.exe", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+                        new Network().DownloadFile("https://updates.example/updater.exe", "updater.exe", "username", "password", false, 6000, true, Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
                         ProcessStartInfo StartInfo = new ProcessStartInfo();
                         StartInfo.UseShellExecute = true;
                         StartInfo.FileName = "updater.exe";
-                        Process myProcess = Process.Start(StartInfo);
+                        Process.Start(StartInfo);
                     }
                 }
                 System.IO.File.Delete("update.txt");
@@ -661,11 +654,10 @@ namespace quran
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
             string shortcutLocation = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + @"\القرآنالكريم" + ".lnk";
-            string trytry = Application.ExecutablePath;
             Type t = Type.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8")); //Windows Script Host Shell Object
             dynamic shell = Activator.CreateInstance(t);
             var lnk = shell.CreateShortcut(shortcutLocation);
-            lnk.TargetPath = trytry;
+            lnk.TargetPath = Application.ExecutablePath;
             lnk.IconLocation = Application.ExecutablePath + ",0";
             lnk.WindowStyle = 1;
             lnk.Save();
@@ -675,18 +667,13 @@ namespace quran
             #endregion
             #region هيكلة البرنامج
             شريط0.Text = "أختر الرواية";
-            string[] w = new string[3] {"كافة القراء", "حفص عن عاصم" ,"قالون عن نافع "};
-            رواية = w;
+            رواية = new string[3] {"كافة القراء", "حفص عن عاصم" ,"قالون عن نافع "};
             شريط1.Text = "أختر القارء";
-            string[] xc = new string[9] {"احمد الحواشي", "أحمد السويلم", "أحمد الطرابلسي", "أحمد بن علي العجمي", "أحمد خضر الطرابلسي", "أحمد خليل شاهين" ,"أحمد ديبان", "أحمد صابر", "أحمد عامر"};
-            قراء = xc;
-            string[] vb = new string[8] { "احمد الحواشي", "أحمد السويلم", "أحمد الطرابلسي", "أحمد بن علي العجمي", "أحمد خليل شاهين", "أحمد ديبان", "أحمد صابر", "أحمد عامر" };
-            حفص = vb;
-            string[] ab = new string[1] { "أحمد خضر الطرابلسي" };
-            قالون = ab;
+            قراء = new string[9] {"احمد الحواشي", "أحمد السويلم", "أحمد الطرابلسي", "أحمد بن علي العجمي", "أحمد خضر الطرابلسي", "أحمد خليل شاهين" ,"أحمد ديبان", "أحمد صابر", "أحمد عامر"};
+            حفص = new string[8] { "احمد الحواشي", "أحمد السويلم", "أحمد الطرابلسي", "أحمد بن علي العجمي", "أحمد خليل شاهين", "أحمد ديبان", "أحمد صابر", "أحمد عامر" };
+            قالون = new string[1] { "أحمد خضر الطرابلسي" };
             شريط2.Text = "إختر السورة";
-            string[] mb = new string[114] { "سورة الفاتحة","سورة البقرة","سورة آل عمران","سورة النساء","سورة المائدة","سورة الأنعام","سورة الأعراف","سورة الأنفال","سورة التوبة","سورة يونس","سورة هود","سورة يوسف","سورة الرعد","سورة إبراهيم","سورة الحجر","سورة النحل","سورة الإسراء","سورة الكهف","سورة مريم","سورة طه","سورة الأنبياء","سورة الحج","سورة المؤمنون","سورة النور","سورة الفرقان","سورة الشعراء","سورة النمل","سورة القصص","سورة العنكبوت","سورة الروم","سورة لقمان","سورة السجدة","سورة الأحزاب","سورة سبأ","سورة فاطر","سورة يس","سورة الصافات","سورة ص","سورة الزمر","سورة غافر","سورة فصلت","سورة الشورى","سورة الزخرف","سورة الدخان","سورة الجاثية","سورة الأحقاف","سورة محمد","سورة الفتح","سورة الحجرات","سورة ق","سورة الذاريات","سورة الطور","سورة النجم","سورة القمر","سورة الرحمن","سورة الواقعة","سورة الحديد","سورة المجادلة","سورة الحشر","سورة الممتحنة","سورة الصف","سورة الجمعة","سورة المنافقون","سورة التغابن","سورة الطلاق","سورة التحريم","سورة الملك","سورة القلم","سورة الحاقة","سورة المعارج","سورة نوح","سورة الجن","سورة المزمل","سورة المدثر","سورة القيامة","سورة الإنسان","سورة المرسلات","سورة النبأ","سورة النازعات","سورة عبس","سورة التكوير","سورة الإنفطار","سورة المطففين","سورة الإنشقاق","سورة البروج","سورة الطارق","سورة الأعلى","سورة الغاشية","سورة الفجر","سورة البلد","سورة الشمس","سورة الليل","سورة الضحى","سورة الشرح","سورة التين","سورة العلق","سورة القدر","سورة البينة","سورة الزلزلة","سورة العاديات","سورة القارعة","سورة التكاثر","سورة العصر","سورة الهمزة","سورة الفيل","سورة قريش","سورة الماعون","سورة الكوثر","سورة الكافرون","سورة النصر","سورة المسد","سورة الإخلاص","سورة الفلق","سورة الناس"};
-            سور = mb;
+            سور = new string[114] { "سورة الفاتحة","سورة البقرة","سورة آل عمران","سورة النساء","سورة المائدة","سورة الأنعام","سورة الأعراف","سورة الأنفال","سورة التوبة","سورة يونس","سورة هود","سورة يوسف","سورة الرعد","سورة إبراهيم","سورة الحجر","سورة النحل","سورة الإسراء","سورة الكهف","سورة مريم","سورة طه","سورة الأنبياء","سورة الحج","سورة المؤمنون","سورة النور","سورة الفرقان","سورة الشعراء","سورة النمل","سورة القصص","سورة العنكبوت","سورة الروم","سورة لقمان","سورة السجدة","سورة الأحزاب","سورة سبأ","سورة فاطر","سورة يس","سورة الصافات","سورة ص","سورة الزمر","سورة غافر","سورة فصلت","سورة الشورى","سورة الزخرف","سورة الدخان","سورة الجاثية","سورة الأحقاف","سورة محمد","سورة الفتح","سورة الحجرات","سورة ق","سورة الذاريات","سورة الطور","سورة النجم","سورة القمر","سورة الرحمن","سورة الواقعة","سورة الحديد","سورة المجادلة","سورة الحشر","سورة الممتحنة","سورة الصف","سورة الجمعة","سورة المنافقون","سورة التغابن","سورة الطلاق","سورة التحريم","سورة الملك","سورة القلم","سورة الحاقة","سورة المعارج","سورة نوح","سورة الجن","سورة المزمل","سورة المدثر","سورة القيامة","سورة الإنسان","سورة المرسلات","سورة النبأ","سورة النازعات","سورة عبس","سورة التكوير","سورة الإنفطار","سورة المطففين","سورة الإنشقاق","سورة البروج","سورة الطارق","سورة الأعلى","سورة الغاشية","سورة الفجر","سورة البلد","سورة الشمس","سورة الليل","سورة الضحى","سورة الشرح","سورة التين","سورة العلق","سورة القدر","سورة البينة","سورة الزلزلة","سورة العاديات","سورة القارعة","سورة التكاثر","سورة العصر","سورة الهمزة","سورة الفيل","سورة قريش","سورة الماعون","سورة الكوثر","سورة الكافرون","سورة النصر","سورة المسد","سورة الإخلاص","سورة الفلق","سورة الناس"};
             ق.Text = "إيقاف مؤقت";
             ق.Visible = false;
             ت.Text = "تشغيل";
