@@ -105,8 +105,8 @@ namespace quran
                 خ11 = Directory.GetDirectories(مجلدي + "\\quran", "*", SearchOption.TopDirectoryOnly);
                 for (int nn = 0; nn <= خ11.Length - 1; nn++)
                 {
-                    ن1 = خ11[nn].ToString().IndexOf("\\");
-                    ن2 = خ11[nn].ToString().Substring(ن1 + 1);
+                    ن1 = خ11[nn].IndexOf("\\");
+                    ن2 = خ11[nn].Substring(ن1 + 1);
                     ن2 = Path.GetFileName(ن2);
                     خ1.Items.Add(ن2);
                 }
@@ -144,10 +144,10 @@ namespace quran
                 {
                     for (int Z = 0; Z <= قراء.Length - 1; Z++)
                     {
-                        ا1 = قراء[Z].ToString();
+                        ا1 = قراء[Z];
                         if (Directory.Exists(مجلدي + "\\quran\\" + ا1))
                         {
-                            خ1.Items.Add(قراء[Z].ToString());
+                            خ1.Items.Add(قراء[Z]);
                         }
                     }
                 }
@@ -155,10 +155,10 @@ namespace quran
                 {
                     for (int S = 0; S <= حفص.Length - 1; S++)
                     {
-                        ا2 = حفص[S].ToString();
+                        ا2 = حفص[S];
                         if (Directory.Exists(مجلدي + "\\quran\\" + ا2))
                         {
-                            خ1.Items.Add(حفص[S].ToString());
+                            خ1.Items.Add(حفص[S]);
                         }
                     }
                 }
@@ -166,10 +166,10 @@ namespace quran
                 {
                     for (int s = 0; s <= قالون.Length - 1; s++)
                     {
-                        ا3 = قالون[s].ToString();
+                        ا3 = قالون[s];
                         if (Directory.Exists(مجلدي + "\\quran\\" + ا3))
                         {
-                            خ1.Items.Add(قالون[s].ToString());
+                            خ1.Items.Add(قالون[s]);
                         }
                     }
                 }
@@ -202,7 +202,7 @@ namespace quran
                     خ22 = Directory.GetFiles(مجلدي + "\\quran\\" + خ1.Text, "*", SearchOption.TopDirectoryOnly);
                     for (int vb = 0; vb <= خ22.Length - 1; vb++)
                     {
-                        خ2.Items.Add(Path.GetFileNameWithoutExtension(خ22[vb].ToString()));
+                        خ2.Items.Add(Path.GetFileNameWithoutExtension(خ22[vb]));
                     }
                 }
             }
@@ -238,7 +238,7 @@ namespace quran
             if (رقمالسورة.ToString().Length == 2)
                 رقمالسورة2 = "0" + رقمالسورة.ToString();
             if (رقمالسورة.ToString().Length == 3)
-                رقمالسورة2 = "" + رقمالسورة.ToString();
+                رقمالسورة2 = رقمالسورة.ToString();
         }
         private void خ2_KeyDown(object sender, KeyEventArgs e)
         {
