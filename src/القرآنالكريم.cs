@@ -103,10 +103,10 @@ namespace quran
                     Directory.CreateDirectory(مجلدي + "\\quran");
                 }
                 خ11 = Directory.GetDirectories(مجلدي + "\\quran", "*", SearchOption.TopDirectoryOnly);
-                for (int nn = 0; nn <= خ11.Length - 1; nn++)
+                for (int i = 0; i <= خ11.Length - 1; i++)
                 {
-                    ن1 = خ11[nn].IndexOf("\\");
-                    ن2 = خ11[nn].Substring(ن1 + 1);
+                    ن1 = خ11[i].IndexOf("\\");
+                    ن2 = خ11[i].Substring(ن1 + 1);
                     ن2 = Path.GetFileName(ن2);
                     خ1.Items.Add(ن2);
                 }
@@ -142,34 +142,34 @@ namespace quran
             {
                 if (خ0.SelectedIndex == 0)
                 {
-                    for (int Z = 0; Z <= قراء.Length - 1; Z++)
+                    for (int i = 0; i <= قراء.Length - 1; i++)
                     {
-                        ا1 = قراء[Z];
+                        ا1 = قراء[i];
                         if (Directory.Exists(مجلدي + "\\quran\\" + ا1))
                         {
-                            خ1.Items.Add(قراء[Z]);
+                            خ1.Items.Add(قراء[i]);
                         }
                     }
                 }
                 if (خ0.SelectedIndex == 1)
                 {
-                    for (int S = 0; S <= حفص.Length - 1; S++)
+                    for (int i = 0; i <= حفص.Length - 1; i++)
                     {
-                        ا2 = حفص[S];
+                        ا2 = حفص[i];
                         if (Directory.Exists(مجلدي + "\\quran\\" + ا2))
                         {
-                            خ1.Items.Add(حفص[S]);
+                            خ1.Items.Add(حفص[i]);
                         }
                     }
                 }
                 if (خ0.SelectedIndex == 2)
                 {
-                    for (int s = 0; s <= قالون.Length - 1; s++)
+                    for (int i = 0; i <= قالون.Length - 1; i++)
                     {
-                        ا3 = قالون[s];
+                        ا3 = قالون[i];
                         if (Directory.Exists(مجلدي + "\\quran\\" + ا3))
                         {
-                            خ1.Items.Add(قالون[s]);
+                            خ1.Items.Add(قالون[i]);
                         }
                     }
                 }
@@ -200,9 +200,9 @@ namespace quran
                 {
                     خ2.Items.Clear();
                     خ22 = Directory.GetFiles(مجلدي + "\\quran\\" + خ1.Text, "*", SearchOption.TopDirectoryOnly);
-                    for (int vb = 0; vb <= خ22.Length - 1; vb++)
+                    for (int i = 0; i <= خ22.Length - 1; i++)
                     {
-                        خ2.Items.Add(Path.GetFileNameWithoutExtension(خ22[vb]));
+                        خ2.Items.Add(Path.GetFileNameWithoutExtension(خ22[i]));
                     }
                 }
             }
