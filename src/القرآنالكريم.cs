@@ -515,7 +515,7 @@ namespace quran
 
         private void ر_Click(object sender, System.EventArgs e)
         {
-            MessageBox.Show("1.1");
+            MessageBox.Show(اصدار1);
         }
 
         protected override void WndProc(ref Message m)
