@@ -269,7 +269,7 @@ namespace quran
             }
 
         }
-        private void MainForm_KeyDown(object sender, KeyEventArgs e)
+        private void القرآنالكريم_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F5)
             {
@@ -928,7 +928,7 @@ namespace quran
             this.قص1.ResumeLayout(false);
             this.قص1.PerformLayout();
             this.خ2.KeyDown += new KeyEventHandler(this.خ2_KeyDown);
-            this.KeyDown += new KeyEventHandler(this.MainForm_KeyDown);
+            this.KeyDown += new KeyEventHandler(this.القرآنالكريم_KeyDown);
 
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
